@@ -1,0 +1,6 @@
+namespace GarleTra.Interfaces
+{
+	public interface IPlugin
+	{
+	}
+}
